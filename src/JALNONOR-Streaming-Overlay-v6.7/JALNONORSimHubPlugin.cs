@@ -210,10 +210,10 @@ namespace User.VelreNex
 						packet.TyresSurfaceTemp[2] = (ushort)data.NewData.TyreTemperatureFrontLeftMiddle;
 						packet.TyresSurfaceTemp[3] = (ushort)data.NewData.TyreTemperatureFrontRightMiddle;
 					
-					packet.BrakeTemp[0] = (ushort)(double)data.NewData.BrakeTemperatureRearLeft;
-					packet.BrakeTemp[1] = (ushort)(double)data.NewData.BrakeTemperatureRearRight;
-					packet.BrakeTemp[2] = (ushort)(double)data.NewData.BrakeTemperatureFrontLeft;
-					packet.BrakeTemp[3] = (ushort)(double)data.NewData.BrakeTemperatureFrontRight;
+					packet.BrakeTemp[0] = (ushort)data.NewData.BrakeTemperatureRearLeft;
+					packet.BrakeTemp[1] = (ushort)data.NewData.BrakeTemperatureRearRight;
+					packet.BrakeTemp[2] = (ushort)data.NewData.BrakeTemperatureFrontLeft;
+					packet.BrakeTemp[3] = (ushort)data.NewData.BrakeTemperatureFrontRight;
 
 
                     // Tyre pressure
@@ -263,22 +263,22 @@ namespace User.VelreNex
 						case "F12020":
 						case "F12021":
 						case "F12022":	{
-											packet.SafetyCarStatus 	 = (byte)((byte)pluginManager
-																	 . GetPropertyValue("DataCorePlugin.GameRawData.PacketSessionData.m_safetyCarStatus"));
+											packet.SafetyCarStatus 	 = (byte)pluginManager
+																	 . GetPropertyValue("DataCorePlugin.GameRawData.PacketSessionData.m_safetyCarStatus");
 						
 											packet.SafetyCarDelta	 = (float)pluginManager
 																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerLapData.m_safetyCarDelta");
 						
-											packet.WingDamageLeft  	 = (byte)((byte)pluginManager
-																  	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_frontLeftWingDamage"));
-											packet.WingDamageRight 	 = (byte)((byte)pluginManager
-																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_frontRightWingDamage"));
-											packet.WingDamageRear  	 = (byte)((byte)pluginManager
-																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_rearWingDamage"));
-											packet.EngineDamage    	 = (byte)((byte)pluginManager
-																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_engineDamage"));
-											packet.GearboxDamage   	 = (byte)((byte)pluginManager
-																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_gearBoxDamage"));
+											packet.WingDamageLeft  	 = (byte)pluginManager
+																  	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_frontLeftWingDamage");
+											packet.WingDamageRight 	 = (byte)pluginManager
+																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_frontRightWingDamage");
+											packet.WingDamageRear  	 = (byte)pluginManager
+																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_rearWingDamage");
+											packet.EngineDamage    	 = (byte)pluginManager
+																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_engineDamage");
+											packet.GearboxDamage   	 = (byte)pluginManager
+																	 . GetPropertyValue("DataCorePlugin.GameRawData.PlayerCarDamageData.m_gearBoxDamage");
 											
 											packet.TyresInnerTemp[0] = (ushort)data.NewData.TyreTemperatureRearLeftInner;
 											packet.TyresInnerTemp[1] = (ushort)data.NewData.TyreTemperatureRearRightInner;
